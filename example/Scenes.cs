@@ -58,12 +58,15 @@ public static class Scenes
     }
 
     /// <summary>
-    /// Presses a menu button as the scene's buttons do: the ones that start or resume a run also
-    /// dismiss the menu panel, and Pause brings in the pause menu. False for no such button.
+    /// Presses a menu button as the scene's buttons do: a toggle moves to its other state, the ones
+    /// that start or resume a run also dismiss the menu panel, and Pause brings in the pause menu.
+    /// False for no such button.
     /// </summary>
     public static bool Press(string button)
     {
         if (Array.IndexOf(Buttons, button) < 0 || gamePlay == null) return false;
+        GameObject toggle = button == "MusicOnOff" ? Spawn.musicOnButton : button == "SFXOnOff" ? Spawn.sfxOnButton : null;
+        if (toggle) ((UIStateToggleBtn)toggle.GetComponent("UIStateToggleBtn")).SetToggleState(Toggle(toggle) == "On" ? "Off" : "On");
         gamePlay.SendMessage(button);
         if (button == "SurvivalMode" || button == "MineMode" || button == "Restart" || button == "Resume") Spawn.gamePlayMenu.Dismiss();
         if (button == "Pause") Spawn.gamePlayMenu.BringIn("Pause Menu");
