@@ -103,7 +103,16 @@ public class Jobs : Fresh
         // The section at 0 fell 35 behind and was replaced at 195.
         Assert.Equal(new List<float> { 65, 130, 195 }, Sections());
 
-        while (At.z < 65 * 21 + 35) Harmless(50);
+        // Each section is removed once it falls 35 behind, and the next comes 65 after the last.
+        float behind = 0;
+        while (At.z < 65 * 21 + 35)
+        {
+            Harmless(1);
+            List<float> z = Sections();
+            for (int i = 1; i < z.Count; i++) Assert.Equal(z[0] + 65 * i, z[i]);
+            behind = System.Math.Max(behind, At.z - z[0]);
+        }
+        Assert.InRange(behind, 33, 35);
         Harmless(5);
         Assert.Equal(1, Spawn.currTheme);
         while (SpawnManager.currScoreInt <= 300)

@@ -38,34 +38,30 @@ public class Rules : Fresh
     public void TiltHasADeadZoneInEachOrientationAndACapOf50()
     {
         Run("SurvivalMode", TV_Controller.TILT);
-        Dictionary<ScreenOrientation, Vector3> level = new Dictionary<ScreenOrientation, Vector3>
+        // The roll is the orientation's offset less the accelerometer's angle; each row is a roll,
+        // the direction it steers and the horizontal force it leaves.
+        Dictionary<ScreenOrientation, float> offsets = new Dictionary<ScreenOrientation, float>
         {
-            { ScreenOrientation.Portrait, new Vector3(0, -1, 0) },
-            { ScreenOrientation.PortraitUpsideDown, new Vector3(0, 1, 0) },
-            { ScreenOrientation.LandscapeLeft, new Vector3(-1, 0, 0) },
-            { ScreenOrientation.LandscapeRight, new Vector3(1, 0, 0) },
+            { ScreenOrientation.Portrait, -90 },
+            { ScreenOrientation.PortraitUpsideDown, 90 },
+            { ScreenOrientation.LandscapeLeft, 180 },
+            { ScreenOrientation.LandscapeRight, 0 },
         };
-        foreach (KeyValuePair<ScreenOrientation, Vector3> held in level)
+        float[,] rolls = { { 8, 0, 50 }, { -14, 0, 50 }, { 20, 1, 16.5f }, { -25, 2, 15 }, { 60, 1, 50 } };
+        foreach (KeyValuePair<ScreenOrientation, float> offset in offsets)
         {
-            Screen.orientation = held.Key;
-            Input.acceleration = held.Value;
-            Frames(1);
-            Assert.Equal(direction.STRAIGHT, Craft.currDir);
+            Screen.orientation = offset.Key;
+            for (int i = 0; i < rolls.GetLength(0); i++)
+            {
+                double angle = (offset.Value - rolls[i, 0]) * Math.PI / 180;
+                Input.acceleration = new Vector3((float)Math.Cos(angle), (float)Math.Sin(angle), 0);
+                Frames(1);
+                Assert.Equal((direction)rolls[i, 1], Craft.currDir);
+                Assert.Equal(rolls[i, 2], Craft.horizontalSpeed, 3);
+            }
         }
         Assert.Equal(accleration.DOWN, Craft.currAcc);
         Assert.Equal(50, Craft.verticalSpeed);
-
-        // In LandscapeLeft the roll is 180 degrees less the accelerometer's angle.
-        Screen.orientation = ScreenOrientation.LandscapeLeft;
-        float[,] rolls = { { 8, 0, 50 }, { -14, 0, 50 }, { 20, 1, 16.5f }, { -25, 2, 15 }, { 60, 1, 50 } };
-        for (int i = 0; i < rolls.GetLength(0); i++)
-        {
-            double angle = (180 - rolls[i, 0]) * Math.PI / 180;
-            Input.acceleration = new Vector3((float)Math.Cos(angle), (float)Math.Sin(angle), 0);
-            Frames(1);
-            Assert.Equal((direction)rolls[i, 1], Craft.currDir);
-            Assert.Equal(rolls[i, 2], Craft.horizontalSpeed, 3);
-        }
         Input.SetTouch(10, 10);
         Frames(1);
         Assert.Equal(accleration.UP, Craft.currAcc);
@@ -122,18 +118,22 @@ public class Rules : Fresh
     public void GetTunnelReusesEachPickForThreeCallsWithinTheTheme()
     {
         Frames(1);
-        GameObject[] picks = new GameObject[9];
-        for (int i = 0; i < picks.Length; i++)
+        Assert.Same(Spawn.t1t0, Spawn.GetTunnel());
+        Assert.Same(Spawn.t1t0, Spawn.GetTunnel());
+        int[] sections = { 4, 3, 7 };
+        for (int theme = 0; theme < 3; theme++)
         {
-            Spawn.currTheme = i / 3;
-            picks[i] = Spawn.GetTunnel();
-        }
-        Assert.Same(Spawn.t1t0, picks[0]);
-        Assert.Same(Spawn.t1t0, picks[1]);
-        for (int i = 2; i < picks.Length; i += 3)
-        {
-            Assert.StartsWith("t" + (i / 3 + 1) + "t", picks[i].name);
-            if (i + 2 < picks.Length) Assert.True(picks[i + 1] == picks[i] && picks[i + 2] == picks[i]);
+            Spawn.currTheme = theme;
+            HashSet<string> names = new HashSet<string>();
+            for (int i = 0; i < 60; i++)
+            {
+                GameObject pick = Spawn.GetTunnel();
+                Assert.Same(pick, Spawn.GetTunnel());
+                Assert.Same(pick, Spawn.GetTunnel());
+                Assert.StartsWith("t" + (theme + 1) + "t", pick.name);
+                names.Add(pick.name);
+            }
+            Assert.Equal(sections[theme], names.Count);
         }
     }
 
