@@ -11,7 +11,7 @@ public static class Scenes
     /// <summary>
     /// The buttons of the menus, each calling the SpawnManager method of its name.
     /// </summary>
-    public static readonly string[] Buttons = { "MineMode", "SurvivalMode", "Pause", "Resume", "Restart", "StopGame", "BackPressed", "MusicOnOff", "SFXOnOff", "LeftRightPressed", "GiftApp", "ShareAndWin" };
+    private static readonly string[] Buttons = { "MineMode", "SurvivalMode", "Pause", "Resume", "Restart", "StopGame", "BackPressed", "MusicOnOff", "SFXOnOff", "LeftRightPressed", "GiftApp", "ShareAndWin" };
 
     public static TV_Controller controller = TV_Controller.KEYBOARD;
     public static GameObject player;
@@ -100,7 +100,7 @@ public static class Scenes
     /// <summary>
     /// The nearest layer-8 box that the craft has not yet passed, so that a player can steer by it.
     /// </summary>
-    public static string Ahead()
+    private static string Ahead()
     {
         string nearest = "none";
         float nearestZ = float.MaxValue;

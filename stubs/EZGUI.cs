@@ -1,7 +1,6 @@
 // Stand-in for the EZ GUI controls, which can't be had here: panels that a manager brings in, text
 // labels and toggle buttons, with only the members that SpawnManager calls. Nothing is drawn; the
 // host reads what they would show.
-using System;
 using UnityEngine;
 
 public class UIPanel : MonoBehaviour

@@ -1,7 +1,6 @@
 // Stand-in for Prime31's P31Prefs, which can't be had here: bool and int preferences kept as lines of
 // key=value in a small file in Application.persistentDataPath, written on each set so that every value
 // survives a relaunch. An unset key reads false or 0.
-using System;
 using System.Collections.Generic;
 using System.IO;
 using UnityEngine;

@@ -1,6 +1,5 @@
 // Stand-in for UnityScript's runtime library (UnityScript.Lang), which can't be had here: the
 // growable Array that SpawnManager keeps its sections in, and the parseInt that PlayerScript calls.
-using System;
 using System.Collections.Generic;
 
 namespace UnityScript.Lang

@@ -1,10 +1,8 @@
 // Stand-in for the Unity engine (UnityEngine, 4.x API), which can't be had here: its object model of
 // game objects, components and transforms, with only the members that the game's scripts call.
 // Members marked "Host:" are for the program that drives it; Host.cs runs the frames.
-using System;
 using System.Collections;
 using System.Collections.Generic;
-using System.Reflection;
 
 namespace UnityEngine
 {
@@ -25,25 +23,12 @@ namespace UnityEngine
         }
 
         /// <summary>
-        /// Copies the object with its components and children. Fields of the copied scripts that
-        /// point into the original hierarchy point into the copy, and each Renderer gets a Material
-        /// of its own.
+        /// Copies the object with its components and children, and gives each Renderer a Material of
+        /// its own.
         /// </summary>
         public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
         {
-            Dictionary<Object, Object> copies = new Dictionary<Object, Object>();
-            GameObject copy = ((GameObject)original).Copy(copies);
-            foreach (Object made in copies.Values)
-            {
-                for (Type type = made.GetType(); made is MonoBehaviour && type != typeof(MonoBehaviour); type = type.BaseType)
-                {
-                    foreach (FieldInfo field in type.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-                    {
-                        Object value = field.GetValue(made) as Object;
-                        if (value != null && copies.ContainsKey(value)) field.SetValue(made, copies[value]);
-                    }
-                }
-            }
+            GameObject copy = ((GameObject)original).Copy();
             copy.transform.position = position;
             copy.transform.rotation = rotation;
             return copy;
@@ -146,14 +131,12 @@ namespace UnityEngine
             if (!Host.Send(this, methodName, value)) Debug.Log("SendMessage " + methodName + " has no receiver!");
         }
 
-        internal GameObject Copy(Dictionary<Object, Object> copies)
+        internal GameObject Copy()
         {
             GameObject copy = new GameObject(name);
             copy.tag = tag;
             copy.layer = layer;
             copy.activeSelf = activeSelf;
-            copies[this] = copy;
-            copies[transform] = copy.transform;
             copy.transform.localPosition = transform.localPosition;
             copy.transform.localRotation = transform.localRotation;
             foreach (Component component in components)
@@ -165,11 +148,10 @@ namespace UnityEngine
                 Renderer renderer = made as Renderer;
                 if (renderer != null && renderer.material != null) renderer.material = new Material { color = renderer.material.color };
                 copy.components.Add(made);
-                copies[component] = made;
             }
             foreach (Transform child in transform.children)
             {
-                Transform made = child.gameObject.Copy(copies).transform;
+                Transform made = child.gameObject.Copy().transform;
                 made.parentTransform = copy.transform;
                 copy.transform.children.Add(made);
             }
