@@ -178,6 +178,9 @@ namespace UnityEngine
         }
     }
 
+    /// <summary>
+    /// Host: sets the screen's size, density and orientation.
+    /// </summary>
     public static class Screen
     {
         public static int width = 1024;
@@ -196,6 +199,9 @@ namespace UnityEngine
 
     public static class Application
     {
+        /// <summary>
+        /// Host: the prefs' folder, at first the program's own.
+        /// </summary>
         public static string persistentDataPath = AppContext.BaseDirectory;
 
         /// <summary>
