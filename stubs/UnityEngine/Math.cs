@@ -80,8 +80,13 @@ namespace UnityEngine
 
         public override string ToString()
         {
-            // Adding 0 turns a negative zero into 0.
-            return "(" + (x + 0f).ToString("0.##") + ", " + (y + 0f).ToString("0.##") + ", " + (z + 0f).ToString("0.##") + ")";
+            return "(" + Rounded(x) + ", " + Rounded(y) + ", " + Rounded(z) + ")";
+        }
+
+        private static string Rounded(float value)
+        {
+            // Adding 0 turns the negative zero that a tiny negative rounds to into 0.
+            return (Math.Round(value, 2) + 0).ToString(System.Globalization.CultureInfo.InvariantCulture);
         }
     }
 
