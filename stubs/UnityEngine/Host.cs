@@ -55,7 +55,7 @@ namespace UnityEngine
 
         public static void Frame()
         {
-            List<MonoBehaviour> behaviours = Behaviours();
+            List<MonoBehaviour> behaviours = Components<MonoBehaviour>(false);
             foreach (MonoBehaviour behaviour in behaviours)
             {
                 if (behaviour.started || !Live(behaviour)) continue;
@@ -85,14 +85,17 @@ namespace UnityEngine
             Input.EndFrame();
         }
 
-        internal static List<BoxCollider> Colliders()
+        /// <summary>
+        /// The components of that type in the scene, of active objects only when asked.
+        /// </summary>
+        internal static List<T> Components<T>(bool activeOnly) where T : Component
         {
-            List<BoxCollider> boxes = new List<BoxCollider>();
+            List<T> found = new List<T>();
             foreach (GameObject o in objects)
             {
-                if (o.activeInHierarchy) boxes.AddRange(o.components.FindAll(c => c is BoxCollider).ConvertAll(c => (BoxCollider)c));
+                if (!activeOnly || o.activeInHierarchy) found.AddRange(o.components.FindAll(c => c is T).ConvertAll(c => (T)c));
             }
-            return boxes;
+            return found;
         }
 
         /// <summary>
@@ -122,16 +125,6 @@ namespace UnityEngine
             return component && component.gameObject.activeInHierarchy;
         }
 
-        private static List<MonoBehaviour> Behaviours()
-        {
-            List<MonoBehaviour> behaviours = new List<MonoBehaviour>();
-            foreach (GameObject o in objects)
-            {
-                behaviours.AddRange(o.components.FindAll(c => c is MonoBehaviour).ConvertAll(c => (MonoBehaviour)c));
-            }
-            return behaviours;
-        }
-
         /// <summary>
         /// Moves each rigidbody by its velocity, then tells both sides of each box that it has just
         /// come to overlap: OnTriggerEnter when either box is a trigger, else OnCollisionEnter.
@@ -146,7 +139,7 @@ namespace UnityEngine
                 body.force = Vector3.zero;
                 o.transform.position = o.transform.position + body.velocity * Time.deltaTime;
             }
-            List<BoxCollider> boxes = Colliders();
+            List<BoxCollider> boxes = Components<BoxCollider>(true);
             foreach (BoxCollider moving in boxes)
             {
                 if (moving.rigidbody == null) continue;

@@ -2,7 +2,6 @@
 // that the game's scripts call: rigidbodies of mass 1 with no gravity, box colliders, rays tested
 // against those boxes, and cameras that cast rays straight ahead.
 using System;
-using System.Collections.Generic;
 
 namespace UnityEngine
 {
@@ -76,7 +75,7 @@ namespace UnityEngine
             hitInfo = new RaycastHit();
             float nearest = distance;
             bool found = false;
-            foreach (BoxCollider box in Host.Colliders())
+            foreach (BoxCollider box in Host.Components<BoxCollider>(true))
             {
                 Vector3 center;
                 Vector3 size;
@@ -112,15 +111,7 @@ namespace UnityEngine
     {
         public static Camera[] allCameras
         {
-            get
-            {
-                List<Camera> cameras = new List<Camera>();
-                foreach (GameObject o in Host.objects)
-                {
-                    if (o.activeInHierarchy) cameras.AddRange(o.components.FindAll(c => c is Camera).ConvertAll(c => (Camera)c));
-                }
-                return cameras.ToArray();
-            }
+            get { return Host.Components<Camera>(true).ToArray(); }
         }
 
         /// <summary>
