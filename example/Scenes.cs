@@ -91,7 +91,7 @@ public static class Scenes
         CountDown count = (CountDown)player.GetComponent("CountDown");
         string music = (spawn.MenuMusic.isPlaying ? "menu" : "") + (count.GameMusic.isPlaying ? "game" : "");
         return string.Format("t={0:0.00} panel={1} score={2} speed={3:0} pos={4} countdown={5} gameover={6} survivalHigh={7} mineHigh={8} best={9} music={10} sfx={11} side={12} playing={13} ahead={14}",
-            Host.time, spawn.gamePlayMenu.CurrentPanel ? spawn.gamePlayMenu.CurrentPanel.name : "none", Text(spawn.currScore), craft.speed,
+            Host.time, Current(spawn.gamePlayMenu), Text(spawn.currScore), craft.speed,
             player.transform.position, count.countDown, spawn.gameOver, Text(spawn.SurvivalHighScore), Text(spawn.MineModeHighScore),
             Text(spawn.GameOverHighestScore), Toggle(spawn.musicOnButton), Toggle(spawn.sfxOnButton), Text(spawn.leftRightText),
             music == "" ? "none" : music, Ahead());
@@ -118,12 +118,20 @@ public static class Scenes
         return nearest;
     }
 
-    private static string Text(GameObject label)
+    /// <summary>
+    /// The name of the manager's current panel, or "none".
+    /// </summary>
+    internal static string Current(UIPanelManager manager)
+    {
+        return manager.CurrentPanel ? manager.CurrentPanel.name : "none";
+    }
+
+    internal static string Text(GameObject label)
     {
         return ((SpriteText)label.GetComponent("SpriteText")).Text;
     }
 
-    private static string Toggle(GameObject button)
+    internal static string Toggle(GameObject button)
     {
         return ((UIStateToggleBtn)button.GetComponent("UIStateToggleBtn")).state;
     }

@@ -105,19 +105,14 @@ public abstract class Fresh
         for (int i = 0; i < 500 && !Spawn.gameOver; i++) Frames(1);
     }
 
-    protected static string Panel(UIPanelManager manager)
-    {
-        return manager.CurrentPanel ? manager.CurrentPanel.name : "none";
-    }
-
     protected static string[] Texts(params GameObject[] labels)
     {
-        return Array.ConvertAll(labels, label => ((SpriteText)label.GetComponent("SpriteText")).Text);
+        return Array.ConvertAll(labels, Scenes.Text);
     }
 
     protected static string[] Toggles()
     {
-        return Array.ConvertAll(new[] { Spawn.musicOnButton, Spawn.sfxOnButton }, button => ((UIStateToggleBtn)button.GetComponent("UIStateToggleBtn")).state);
+        return new[] { Scenes.Toggle(Spawn.musicOnButton), Scenes.Toggle(Spawn.sfxOnButton) };
     }
 
     protected static List<GameObject> Named(string name)

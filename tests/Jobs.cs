@@ -21,7 +21,7 @@ public class Jobs : Fresh
     public void FirstLaunchShowsDefaultsAndLaterLaunchesReadThePrefsBack()
     {
         Frames(1);
-        Assert.Equal("Main Menu", Panel(Spawn.gamePlayMenu));
+        Assert.Equal("Main Menu", Scenes.Current(Spawn.gamePlayMenu));
         Assert.True(SpawnManager.music && SpawnManager.sfx && Spawn.MenuMusic.isPlaying);
         Assert.False(Scenes.player.active);
         Assert.Equal(new[] { "On", "On" }, Toggles());
@@ -82,7 +82,7 @@ public class Jobs : Fresh
         Scenes.Press("SurvivalMode");
         Assert.Equal(new List<float> { 0, 65, 130 }, Sections());
         Assert.True(Count.countDown);
-        Assert.Equal("Ready", Panel(Spawn.ReadyGoManager));
+        Assert.Equal("Ready", Scenes.Current(Spawn.ReadyGoManager));
         Assert.False(Spawn.MenuMusic.isPlaying);
         Frames(10);
         Assert.Equal(0, At.z);
@@ -93,7 +93,7 @@ public class Jobs : Fresh
         Assert.Equal(1, Spawn.blackShadePrefabRef.renderer.material.color.a);
         Frames(142);
         Assert.False(Count.countDown);
-        Assert.Equal("Go", Panel(Spawn.ReadyGoManager));
+        Assert.Equal("Go", Scenes.Current(Spawn.ReadyGoManager));
         Assert.True(Count.GameMusic.isPlaying);
 
         float speed = Craft.speed;
@@ -193,7 +193,7 @@ public class Jobs : Fresh
         Run("SurvivalMode");
         UntilGameOver();
         Assert.True(Spawn.gameOver);
-        Assert.Equal("GameOverMenu", Panel(Spawn.gamePlayMenu));
+        Assert.Equal("GameOverMenu", Scenes.Current(Spawn.gamePlayMenu));
         Assert.Equal(2, SpawnManager.currMenuMode);
         Assert.False(Count.GameMusic.isPlaying);
         int score = SpawnManager.currScoreInt;
@@ -243,14 +243,14 @@ public class Jobs : Fresh
         Frames(10);
         Scenes.Press("Pause");
         Assert.Equal(0, Time.timeScale);
-        Assert.Equal("Pause Menu", Panel(Spawn.gamePlayMenu));
+        Assert.Equal("Pause Menu", Scenes.Current(Spawn.gamePlayMenu));
         Assert.True(Spawn.MenuMusic.isPlaying && !Count.GameMusic.isPlaying);
         Vector3 at = At;
         Frames(20);
         Assert.Equal(at, At);
         Scenes.Press("Resume");
         Assert.Equal(1, Time.timeScale);
-        Assert.Equal("none", Panel(Spawn.gamePlayMenu));
+        Assert.Equal("none", Scenes.Current(Spawn.gamePlayMenu));
         Assert.True(!Spawn.MenuMusic.isPlaying && Count.GameMusic.isPlaying);
         Frames(5);
         Assert.True(At.z > at.z);
@@ -263,10 +263,10 @@ public class Jobs : Fresh
         Scenes.Press("Pause");
         Scenes.Panel("HighScoreMenu");
         Scenes.Press("BackPressed");
-        Assert.Equal("Pause Menu", Panel(Spawn.gamePlayMenu));
+        Assert.Equal("Pause Menu", Scenes.Current(Spawn.gamePlayMenu));
         Scenes.Press("StopGame");
         Assert.False(Scenes.player.active);
-        Assert.Equal("Main Menu", Panel(Spawn.gamePlayMenu));
+        Assert.Equal("Main Menu", Scenes.Current(Spawn.gamePlayMenu));
         Assert.Equal(0, SpawnManager.currMenuMode);
         Assert.True(CountDown.help && Spawn.MenuBackgroundLayerBright.active);
 
@@ -274,7 +274,7 @@ public class Jobs : Fresh
         UntilGameOver();
         Scenes.Panel("HighScoreMenu");
         Scenes.Press("BackPressed");
-        Assert.Equal("GameOverMenu", Panel(Spawn.gamePlayMenu));
+        Assert.Equal("GameOverMenu", Scenes.Current(Spawn.gamePlayMenu));
     }
 
     [Fact]
