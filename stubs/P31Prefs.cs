@@ -12,6 +12,11 @@ public static class P31Prefs
         get { return Path.Combine(Application.persistentDataPath, "P31Prefs.txt"); }
     }
 
+    public static bool hasKey(string key)
+    {
+        return Read().ContainsKey(key);
+    }
+
     public static bool getBool(string key)
     {
         return getInt(key) != 0;

@@ -269,7 +269,7 @@ public class PlayerScript : MonoBehaviour
                 for (; (i < Input.touchCount); i++)
                 {
                     if (Input.GetTouch(i).phase != TouchPhase.Began && Input.GetTouch(i).phase != TouchPhase.Stationary && Input.GetTouch(i).phase != TouchPhase.Moved) continue;
-                    Vector2 pointer = Input.mousePosition;
+                    Vector2 pointer = Input.GetTouch(i).position;
                     j = 0;
                     for (; (j < Camera.allCameras.Length); j++)
                     {
@@ -359,7 +359,7 @@ public class PlayerScript : MonoBehaviour
                 for (; (i < Input.touchCount); i++)
                 {
                     if (Input.GetTouch(i).phase != TouchPhase.Began && Input.GetTouch(i).phase != TouchPhase.Stationary && Input.GetTouch(i).phase != TouchPhase.Moved) continue;
-                    Vector2 pointer = Input.mousePosition;
+                    Vector2 pointer = Input.GetTouch(i).position;
                     j = 0;
                     for (; (j < Camera.allCameras.Length); j++)
                     {

@@ -119,7 +119,7 @@ public class SpawnManager : UnityEngine.MonoBehaviour
         GlobalStuff.GameTimesPlayed = P31Prefs.getInt("timesPlayed");
         // On the very first launch music and sound default to on, because an unset bool preference
         // reads as false.
-        if(GlobalStuff.GameTimesPlayed == 0)
+        if(GlobalStuff.GameTimesPlayed == 0 && !P31Prefs.hasKey("MenuMusicB"))
         {
             P31Prefs.setBool("MenuMusicB",true);
             P31Prefs.setBool("SoundEffectsB",true);

@@ -81,6 +81,7 @@ namespace UnityEngine
     public struct Touch
     {
         public TouchPhase phase;
+        public Vector2 position;
     }
 
     public static class Input
@@ -146,7 +147,7 @@ namespace UnityEngine
         {
             TouchPhase phase = touches.Count == 0 ? TouchPhase.Began : (mousePosition.x == x && mousePosition.y == y ? TouchPhase.Stationary : TouchPhase.Moved);
             touches.Clear();
-            touches.Add(new Touch { phase = phase });
+            touches.Add(new Touch { phase = phase, position = new Vector2(x, y) });
             mousePosition = new Vector3(x, y, 0);
         }
 
@@ -174,7 +175,7 @@ namespace UnityEngine
         internal static void EndFrame()
         {
             pressed.Clear();
-            for (int i = 0; i < touches.Count; i++) touches[i] = new Touch { phase = TouchPhase.Stationary };
+            for (int i = 0; i < touches.Count; i++) touches[i] = new Touch { phase = TouchPhase.Stationary, position = touches[i].position };
         }
     }
 
