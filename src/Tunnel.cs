@@ -41,96 +41,80 @@ public class Tunnel : UnityEngine.MonoBehaviour
         if(SpawnManager.mineMode)
         {
             // A section at z 0 gets no mines, which keeps the player's starting area free.
-            if(((Component)this).transform.position.z != 0)
+            if(transform.position.z != 0)
             {
                 // Seven mines are placed 10 apart, starting 30 before the section's z: for a
                 // section at z 65 that gives 35, 45 and so on up to 95.
-                float startZ = ((( this).transform.position.z - 30));
+                float startZ = transform.position.z - 30;
                 for (int i = 0; i < 7; i++)
                 {
-                    GameObject obsticle = null;
-                    GameObject tempObsticle0 = GetMine();
-                    obsticle = (GameObject)UnityEngine.Object.Instantiate(tempObsticle0, tempObsticle0.transform.position, tempObsticle0.transform.rotation);
+                    GameObject mine = GetMine();
+                    GameObject obsticle = (GameObject)UnityEngine.Object.Instantiate(mine, mine.transform.position, mine.transform.rotation);
                     
-                    float x5 = startZ;
-                    Vector3 x55 = obsticle.transform.position;
-                    float x6;
-                    x55.z = x6 = x5;
-                    obsticle.transform.position = x55;
+                    Vector3 position = obsticle.transform.position;
+                    position.z = startZ;
+                    obsticle.transform.position = position;
                     
                     // The integer Random.Range leaves out its upper bound, so x and y are whole
                     // numbers from -6 to 5.
                     int randomx = UnityEngine.Random.Range( -6,6);
-                    Vector3 temp1 = obsticle.transform.position;
-                    float tempxx;
-                    temp1.x = tempxx = randomx;
-                    obsticle.transform.position = temp1;
+                    position = obsticle.transform.position;
+                    position.x = randomx;
+                    obsticle.transform.position = position;
                     
                     int randomy = UnityEngine.Random.Range( -6,6);
-                    Vector3 temp2 = obsticle.transform.position;
-                    float tempyy;
-                    temp2.y = tempyy = randomy;
-                    obsticle.transform.position = temp2;
+                    position = obsticle.transform.position;
+                    position.y = randomy;
+                    obsticle.transform.position = position;
                     
                     // In about 1 run of 5 the mine is put right on the player's current x and y,
                     // so the player has to steer away.
                     if(UnityEngine.Random.Range(0, 5) == 1)
                     {
-                        float pos1 = player.transform.position.x;
-                        Vector3 xx1 = obsticle.transform.position;
-                        float xx2;
-                        xx1.x = xx2 = pos1;
-                        obsticle.transform.position = xx1;
+                        position = obsticle.transform.position;
+                        position.x = player.transform.position.x;
+                        obsticle.transform.position = position;
                         
-                        float pos2 = player.transform.position.y;
-                        Vector3 xx3 = obsticle.transform.position;
-                        float xx4;
-                        xx3.y = xx4 = pos2;
-                        obsticle.transform.position = xx3;
+                        position = obsticle.transform.position;
+                        position.y = player.transform.position.y;
+                        obsticle.transform.position = position;
                     }
                     
                     startZ += 10;
                     
-                    obsticle.transform.parent = ((Component)this).transform;
+                    obsticle.transform.parent = transform;
                 }
                 
             }
             // Sections tagged T2TH2 are lifted by 5 on y in both modes.
-            if(((Component)this).tag == "T2TH2")
+            if(tag == "T2TH2")
             {
-                float h = (( this).transform.position.y + 5);
-                Vector3 hh = ((Component)this).transform.position;
-                float hhh;
-                hh.y = hhh = h;
-                ((Component)this).transform.position = hh;
+                Vector3 lifted = transform.position;
+                lifted.y += 5;
+                transform.position = lifted;
             }
         }
         else
         { 
-            blackShadeObject = (GameObject)UnityEngine.Object.Instantiate(((SpawnManager)gamePlay.GetComponent("SpawnManager")).blackShadePrefabRef, new Vector3(((Component)this).transform.position.x, ((Component)this).transform.position.y, ((Component)this).transform.position.z + 32), ((Component)this).transform.rotation);
-            blackShadeObject.transform.parent = ((Component)this).transform;
-            GameObject obsticle = null;
-            GameObject tempObsticle = GetObsticle();
-            obsticle = (GameObject)UnityEngine.Object.Instantiate(tempObsticle, tempObsticle.transform.position, tempObsticle.transform.rotation);
+            blackShadeObject = (GameObject)UnityEngine.Object.Instantiate(((SpawnManager)gamePlay.GetComponent("SpawnManager")).blackShadePrefabRef, new Vector3(transform.position.x, transform.position.y, transform.position.z + 32), transform.rotation);
+            blackShadeObject.transform.parent = transform;
+            GameObject prefab = GetObsticle();
+            GameObject obsticle = (GameObject)UnityEngine.Object.Instantiate(prefab, prefab.transform.position, prefab.transform.rotation);
             
             // The obstacle and the shade are both placed about 32 units into the 65-long section,
             // which is close to its middle.
-            float x = (( this).transform.position.z + 32.3f);
-            Vector3 xx = obsticle.transform.position;
-            float xxx;
-            xx.z = xxx = x;
-            obsticle.transform.position = xx;
+            Vector3 position = obsticle.transform.position;
+            position.z = transform.position.z + 32.3f;
+            obsticle.transform.position = position;
             
-            if(((Component)this).tag == "T2TH2")
+            if(tag == "T2TH2")
             {
-                float h = (( this).transform.position.y + 5);
-                Vector3 hh = ((Component)this).transform.position;
-                float hhh;
-                hh.y = hhh = h;
-                ((Component)this).transform.position = hh;
+                Vector3 lifted = transform.position;
+                lifted.y += 5;
+                transform.position = lifted;
             }
             
-            obsticle.transform.parent = ((Component)this).transform;
+            obsticle.transform.parent = transform;
             obsticle.transform.rotation = Quaternion.identity;
             // Children called "1" or "Obsticle Colliders" are skipped; every other child must have
             // an ObsticleScript component.
@@ -170,10 +154,10 @@ public class Tunnel : UnityEngine.MonoBehaviour
         {
             // A section is removed once it is more than 35 behind the player, and the spawn flag
             // tells SpawnManager to add a new one.
-            if(((Component)this).transform.position.z < player.transform.position.z - 35)
+            if(transform.position.z < player.transform.position.z - 35)
             {
                 ((PlayerScript)player.GetComponent("PlayerScript")).spawn = true;
-                UnityEngine.Object.Destroy(((Component)this).gameObject);
+                UnityEngine.Object.Destroy(gameObject);
             }
             if(blackShadeObject != null)
             {
@@ -181,11 +165,9 @@ public class Tunnel : UnityEngine.MonoBehaviour
                 // fades faster as the player goes faster.
                 if(blackShadeObject.transform.position.z - player.transform.position.z < 90)
                 {
-                    float an = blackShadeObject.renderer.material.color.a - (((PlayerScript)player.GetComponent("PlayerScript")).speed / 1000) * Time.deltaTime;
-                    Color ano = blackShadeObject.renderer.material.color;
-                    float ano1;
-                    ano.a = ano1 = an;
-                    blackShadeObject.renderer.material.color = ano;
+                    Color shade = blackShadeObject.renderer.material.color;
+                    shade.a = shade.a - (((PlayerScript)player.GetComponent("PlayerScript")).speed / 1000) * Time.deltaTime;
+                    blackShadeObject.renderer.material.color = shade;
                 }
             }
         }
@@ -241,7 +223,7 @@ public class Tunnel : UnityEngine.MonoBehaviour
         else if(currTheme == 2)
         {
             // In theme 2 the section at z 0 always gets the t3ob5 obstacle.
-            if(((Component)this).transform.position.z == 0)
+            if(transform.position.z == 0)
                 result = t3ob5;
             else
             {

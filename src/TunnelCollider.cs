@@ -15,11 +15,9 @@ public class TunnelCollider : UnityEngine.MonoBehaviour
     {
         if(target)
         {
-            float zz = target.position.z;
-            Vector3 zzz = ((Component)this).transform.position;
-            float z1;
-            zzz.z = z1 = zz;
-            ((Component)this).transform.position = zzz;
+            Vector3 position = transform.position;
+            position.z = target.position.z;
+            transform.position = position;
         }
     }
 
