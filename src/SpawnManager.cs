@@ -31,7 +31,7 @@ public class SpawnManager : UnityEngine.MonoBehaviour
     [NonSerialized]
     public static bool mineMode;
     public UnityScript.Lang.Array tunnelList;
-    private int passedTen;
+    private int passedTunnels;
     public UIPanelManager gamePlayMenu;
     public UIPanelManager ReadyGoManager;
     public GameObject MenuBackgroundLayerBright;
@@ -269,10 +269,9 @@ public class SpawnManager : UnityEngine.MonoBehaviour
                 currMenuMode = 0;
                 // The ship alpha moves at 2 per second, so it goes from 0 to 1 and back roughly
                 // once a second.
-                float ff = flashingShip.color.a + flashSpeed * Time.deltaTime;
-                Color ffs = flashingShip.color;
-                ffs.a = ff;
-                flashingShip.color = ffs;
+                Color shipColor = flashingShip.color;
+                shipColor.a += flashSpeed * Time.deltaTime;
+                flashingShip.color = shipColor;
                 if(flashingShip.color.a >= 1) flashSpeed = -2f;
                 if(flashingShip.color.a <= 0) flashSpeed = 2f;
             }
@@ -285,9 +284,9 @@ public class SpawnManager : UnityEngine.MonoBehaviour
         {
             // After 21 spawned sections the theme moves on; themes cycle 0, 1, 2 and then back to
             // 0.
-            if(passedTen == 21)
+            if(passedTunnels == 21)
             {
-                passedTen = 0;
+                passedTunnels = 0;
                 currTheme++;
             }
             if(currTheme == 3)
@@ -300,15 +299,12 @@ public class SpawnManager : UnityEngine.MonoBehaviour
             // is spawned for each section removed.
             if(((PlayerScript)player.GetComponent("PlayerScript")).spawn)
             {
-                passedTen++;
+                passedTunnels++;
                 GameObject tunnel = GetTunnel();
-                GameObject instance = null;
-                instance = (GameObject)UnityEngine.Object.Instantiate(tunnel, tunnel.transform.position, tunnel.transform.rotation);
-                float zz = lastTunnelPosition;
-                Vector3 zzz = instance.transform.position;
-                float z;
-                zzz.z = z = zz;
-                instance.transform.position = zzz;
+                GameObject instance = (GameObject)UnityEngine.Object.Instantiate(tunnel, tunnel.transform.position, tunnel.transform.rotation);
+                Vector3 position = instance.transform.position;
+                position.z = lastTunnelPosition;
+                instance.transform.position = position;
                 // Each section is 65 units long, so the next one starts right after this one: 0,
                 // 65, 130 and so on.
                 lastTunnelPosition = lastTunnelPosition + 65;
@@ -420,13 +416,10 @@ public class SpawnManager : UnityEngine.MonoBehaviour
         for (int i = 0; i < 3; i++)
         {
             GameObject tunnel = GetTunnel();
-            GameObject instance = null;
-            instance = (GameObject)UnityEngine.Object.Instantiate(tunnel, tunnel.transform.position, tunnel.transform.rotation);
-            float zz = lastTunnelPosition;
-            Vector3 zzz = instance.transform.position;
-            float z;
-            zzz.z = z = zz;
-            instance.transform.position = zzz;
+            GameObject instance = (GameObject)UnityEngine.Object.Instantiate(tunnel, tunnel.transform.position, tunnel.transform.rotation);
+            Vector3 position = instance.transform.position;
+            position.z = lastTunnelPosition;
+            instance.transform.position = position;
             lastTunnelPosition = lastTunnelPosition + 65;
             tunnelList.Push(instance);
         }
@@ -496,23 +489,17 @@ public class SpawnManager : UnityEngine.MonoBehaviour
         
         // These shifts of 45 are undone exactly in DoneScreenShot; the two amounts must stay equal
         // or the layout drifts with every share.
-        float x = DestanceText.transform.localPosition.x + 45;
-        Vector3 xx = DestanceText.transform.localPosition;
-        float xxx;
-        xx.x = xxx = x;
-        DestanceText.transform.localPosition = xx;
+        Vector3 distancePosition = DestanceText.transform.localPosition;
+        distancePosition.x += 45;
+        DestanceText.transform.localPosition = distancePosition;
         
-        float y = GameOverHighestScore.transform.localPosition.x - 45;
-        Vector3 yy = GameOverHighestScore.transform.localPosition;
-        float yyy;
-        yy.x = yyy = y;
-        GameOverHighestScore.transform.localPosition = yy;
+        Vector3 highestScorePosition = GameOverHighestScore.transform.localPosition;
+        highestScorePosition.x -= 45;
+        GameOverHighestScore.transform.localPosition = highestScorePosition;
         
-        float z = particleStars.transform.localPosition.x + 45;
-        Vector3 zz = particleStars.transform.localPosition;
-        float zzz;
-        zz.x = zzz = z;
-        particleStars.transform.localPosition = zz;
+        Vector3 starsPosition = particleStars.transform.localPosition;
+        starsPosition.x += 45;
+        particleStars.transform.localPosition = starsPosition;
      
         
         Debug.Log("sending messege");
@@ -526,23 +513,17 @@ public class SpawnManager : UnityEngine.MonoBehaviour
     {
         ScreenShotBox.SetActive(false);
         
-        float x = DestanceText.transform.localPosition.x - 45;
-        Vector3 xx = DestanceText.transform.localPosition;
-        float xxx;
-        xx.x = xxx = x;
-        DestanceText.transform.localPosition = xx;
+        Vector3 distancePosition = DestanceText.transform.localPosition;
+        distancePosition.x -= 45;
+        DestanceText.transform.localPosition = distancePosition;
         
-        float y = GameOverHighestScore.transform.localPosition.x + 45;
-        Vector3 yy = GameOverHighestScore.transform.localPosition;
-        float yyy;
-        yy.x = yyy = y;
-        GameOverHighestScore.transform.localPosition = yy;
+        Vector3 highestScorePosition = GameOverHighestScore.transform.localPosition;
+        highestScorePosition.x += 45;
+        GameOverHighestScore.transform.localPosition = highestScorePosition;
         
-        float z = particleStars.transform.localPosition.x - 45;
-        Vector3 zz = particleStars.transform.localPosition;
-        float zzz;
-        zz.x = zzz = z;
-        particleStars.transform.localPosition = zz;
+        Vector3 starsPosition = particleStars.transform.localPosition;
+        starsPosition.x -= 45;
+        particleStars.transform.localPosition = starsPosition;
         
         HideThisOnScreenShot.SetActive(true);
     }
