@@ -306,17 +306,17 @@ public class PlayerScript : MonoBehaviour
                 if ((Mathf.Abs(angle.x) < 89))
                 {
                     // Pitch comes from the angle between gravity and the forward axis. Roll comes
-                    // from atan2 of the accelerometer's y and x, converted to degrees (57.29578 =
-                    // 180/π) and offset for the current screen orientation.
+                    // from atan2 of the accelerometer's y and x, converted to degrees and offset for
+                    // the current screen orientation.
                     angle.x = Vector3.Angle(Input.acceleration, Vector3.forward) - 90;
                     if (Screen.orientation == ScreenOrientation.Portrait)
-                        angle.z = -90 - Mathf.Atan2(Input.acceleration.y, Input.acceleration.x) * 57.29578f;
+                        angle.z = -90 - Mathf.Atan2(Input.acceleration.y, Input.acceleration.x) * Mathf.Rad2Deg;
                     if (Screen.orientation == ScreenOrientation.PortraitUpsideDown)
-                        angle.z = 90 - Mathf.Atan2(Input.acceleration.y, Input.acceleration.x) * 57.29578f;
+                        angle.z = 90 - Mathf.Atan2(Input.acceleration.y, Input.acceleration.x) * Mathf.Rad2Deg;
                     if (Screen.orientation == ScreenOrientation.LandscapeLeft)
-                        angle.z = 180 - Mathf.Atan2(Input.acceleration.y, Input.acceleration.x) * 57.29578f;
+                        angle.z = 180 - Mathf.Atan2(Input.acceleration.y, Input.acceleration.x) * Mathf.Rad2Deg;
                     if (Screen.orientation == ScreenOrientation.LandscapeRight)
-                        angle.z = -Mathf.Atan2(Input.acceleration.y, Input.acceleration.x) * 57.29578f;
+                        angle.z = -Mathf.Atan2(Input.acceleration.y, Input.acceleration.x) * Mathf.Rad2Deg;
                 }
 
                 // Maps roll into the range -180 to 180 so that the dead-zone tests below see
@@ -491,15 +491,15 @@ public class PlayerScript : MonoBehaviour
                                     deltaY = 45;
                                 if ((deltaY < -45))
                                     deltaY = -45;
-                                int deviceSize = 7;
+                                int divisor = 7;
                                 if ((ScreenHeightAdjustment.deviceSize >= 3))
-                                    deviceSize = 5;
+                                    divisor = 5;
                                 else if ((ScreenHeightAdjustment.deviceSize >= 2))
-                                    deviceSize = 6;
+                                    divisor = 6;
                                 else
-                                    deviceSize = 7;
-                                float targetX = deltaX / deviceSize;
-                                float targetY = deltaY / deviceSize;
+                                    divisor = 7;
+                                float targetX = deltaX / divisor;
+                                float targetY = deltaY / divisor;
                                 // The craft moves one eighth of the remaining distance per step.
                                 // For example, an offset of 30 with a divisor of 6 targets x = 5,
                                 // so from 0 the first step is 0.625.

@@ -16,7 +16,7 @@ public class ScreenHeightAdjustment : UnityEngine.MonoBehaviour
         deviceSize = 1;
         // Height in inches; a Screen.dpi of 0 makes this infinite or NaN, which the size check
         // below handles differently.
-        var size = Screen.height/(float)Screen.dpi;
+        var size = Screen.height/Screen.dpi;
         if(size >= 5) deviceSize = 2;
     }
 

@@ -399,9 +399,9 @@ public class SpawnManager : UnityEngine.MonoBehaviour
         currScoreInt = 0;
         Time.timeScale = 1;
         gameOver = false;
-        player.transform.position = new Vector3(0, 0, 0);
+        player.transform.position = Vector3.zero;
         player.transform.eulerAngles = new Vector3(20, 180, 0);
-        player.rigidbody.velocity = new Vector3(0, 0, 0);
+        player.rigidbody.velocity = Vector3.zero;
         ((CountDown)player.GetComponent("CountDown")).ReStart();
         ((PlayerScript)player.GetComponent("PlayerScript")).Restart();
         lastTunnelPosition = 0;
