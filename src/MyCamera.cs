@@ -17,7 +17,7 @@ public class MyCamera : UnityEngine.MonoBehaviour
 
     public virtual void Start()
     {
-        distance = ((Component)this).transform.position.z - player.transform.position.z;
+        distance = transform.position.z - player.transform.position.z;
     }
 
     public virtual void Update()
@@ -26,11 +26,11 @@ public class MyCamera : UnityEngine.MonoBehaviour
         {
             goBackBit = false;
         }
-        Vector3 position = ((Component)this).transform.position;
+        Vector3 position = transform.position;
         if(goBackBit)
             position.z = position.z - goBackSpeed * Time.deltaTime;
         else
             position.z = player.transform.position.z + distance;
-        ((Component)this).transform.position = position;
+        transform.position = position;
     }
 }
